@@ -10,7 +10,7 @@ namespace _Script.Boss
         /// <summary>
         /// TeleportOnInProgress is zero, so an unset value reads as in progress, not NotAvailable.
         /// </summary>
-        TeleportOnInProgress, TeleportOffInProgress, TeleportNotAvailable
+        TeleportOnInProgress, TeleportOffInProgress, TeleportNotAvailable, TeleportOffCompleted
     }
 
 

@@ -1,6 +1,6 @@
 using _Script.LevelDesign;
 using _Script.Menu;
-using _Script.PlayerWeapon;
+using _Script.PlayerWeapons;
 using _Script.Sound;
 using UnityEngine;
 

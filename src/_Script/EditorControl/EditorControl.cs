@@ -1,6 +1,5 @@
-using _Script.GameController;
 using _Script.PlayerFlight;
-using _Script.PlayerWeapon;
+using _Script.PlayerWeapons;
 using _Script.PowerUps;
 using UnityEngine;
 

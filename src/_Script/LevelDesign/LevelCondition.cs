@@ -10,6 +10,6 @@ namespace _Script.LevelDesign
         /// <summary>
         /// WatinigForInitialization is zero, so an unset field reads as that state.
         /// </summary>
-        WatinigForInitialization, Initialized, Playing, Aborted, LevelCompleteByWining, LevelCompletedByLoosing
+        WatinigForInitialization, Initialized, Playing, Aborted, LevelCompleteByWining, LevelCompletedByLoosing, NotPlaying, LevelGenerateCountDonw
     }
 }

@@ -1240,7 +1240,7 @@ namespace _Script.Menu
         /// Stops the level now and shows win or lose after blastTime seconds, which gives the blast
         /// effect time to play.
         /// </summary>
-        public void OnLevelComplete(float blastTime, bool isWin)
+        public void OnLevelComplete(float blastTime = 0f, bool isWin = true)
         {
             LevelManager.LevelManagerInstance.StopCurrentLevel();
             var routine = ShowWin(blastTime, isWin);

@@ -19,7 +19,7 @@ namespace _Script.MiniBoss
         /// <summary>
         /// Same members in the same order as BossTeleport, so the integer values match.
         /// </summary>
-        TeleportOnInProgress, TeleportOffInProgress, TeleportNotAvailable
+        TeleportOnInProgress, TeleportOffInProgress, TeleportNotAvailable, TeleportOffCompleted
     }
 
     /// <summary>

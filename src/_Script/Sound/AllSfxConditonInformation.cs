@@ -9,6 +9,6 @@ namespace _Script.Sound
     /// </summary>
     public enum SfxCondition
     {
-        FirstTime, SfxOn, SfxOff
+        FirstTime, SfxOn, SfxOff, None = FirstTime
     }
 }

@@ -5,6 +5,6 @@ namespace _Script.Sound
         /// <summary>
         /// Same layout as SfxCondition: FirstTime 0, MusicOn 1, MusicOff 2.
         /// </summary>
-        FirstTime, MusicOn, MusicOff
+        FirstTime, MusicOn, MusicOff, None = FirstTime
     }
 }

@@ -1,0 +1,9 @@
+namespace _Script.Parallax
+{
+    /// <summary>
+    /// Named by ParallaxElementRepositionDelegate as the element being repositioned.
+    /// </summary>
+    public class ParallaxElement
+    {
+    }
+}
