@@ -349,7 +349,8 @@ namespace Start
             var blast = Make("TankBlast", tank, active: false);
             Clip(blast, 1f);
 
-            var shell = Make("TankShell", prefabs);
+            // A shell aims on enable, before it is moved to the cannon: from where the prefab lies.
+            var shell = Make("TankShell", prefabs).At(8.9f, -2.6f);
             Picture(shell, 0.3f, 0.3f);
             Box(shell, 0.3f, 0.3f);
             Body(shell, 0f);

@@ -10,6 +10,7 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> _listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) => _listeners.Add(call);
+        public void RemoveListener(UnityAction call) => _listeners.Remove(call);
         public void Invoke() { foreach (var l in _listeners.ToArray()) l(); }
     }
 }

@@ -247,7 +247,7 @@ namespace _Script.Boss
         }
         /// <summary>
         /// Moves OffCompleted to OffInProgress with a fade, then to OnInProgress with alpha back at
-        /// 1.
+        /// 1, then to OffCompleted again, one step each interval.
         /// </summary>
         private IEnumerator Teleport(float withdelay, float transParentAmount)
         {
@@ -255,8 +255,6 @@ namespace _Script.Boss
             {
                 if(BossTeleportCondition == BossTeleport.TeleportOffCompleted)
                 {
-                    // Any other state, such as OnInProgress, matches no branch and the loop spins
-                    // without yielding.
                     BossTeleportCondition = BossTeleport.TeleportOffInProgress;
                     ChangeAlpha(transParentAmount);
                     yield return new WaitForSeconds(withdelay);
@@ -264,6 +262,10 @@ namespace _Script.Boss
                 {
                     BossTeleportCondition = BossTeleport.TeleportOnInProgress;
                     ChangeAlpha(-transParentAmount);
+                    yield return new WaitForSeconds(withdelay);
+                }else if (BossTeleportCondition == BossTeleport.TeleportOnInProgress)
+                {
+                    BossTeleportCondition = BossTeleport.TeleportOffCompleted;
                     yield return new WaitForSeconds(withdelay);
                 }
                 else if(BossTeleportCondition == BossTeleport.TeleportNotAvailable)
@@ -283,11 +285,10 @@ namespace _Script.Boss
             {
                 Color previousColor = eachRenderer.color;
                 // By Default Alpha Value Is One .
-                float currentTransParent = 1 + 1 * amount;
+                float currentTransParent = 1 - 1 * amount;
                 if (currentTransParent < 0) currentTransParent = 0;
                 if (currentTransParent > 1) currentTransParent = 1;
-                // The green and blue components are written in swapped slots.
-                Color changedColor = new Color(previousColor.r, previousColor.b, previousColor.g, currentTransParent);
+                Color changedColor = new Color(previousColor.r, previousColor.g, previousColor.b, currentTransParent);
                 eachRenderer.color = changedColor;
             }
         }

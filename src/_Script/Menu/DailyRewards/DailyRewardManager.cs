@@ -19,8 +19,8 @@ namespace _Script.Menu.DailyRewards
         public static event DailyRewardReceived Rewarded;
 
         /// <summary>
-        /// Listeners are added on every call, so calling it more than once makes one click pay
-        /// several times.
+        /// The listener is removed before it is added, so each button keeps one however often this
+        /// is called.
         /// </summary>
         public bool CheckForDailyReward()
         {
@@ -32,6 +32,7 @@ namespace _Script.Menu.DailyRewards
             //adding listeners
             foreach (var rewardButton in RewardButtons)
             {
+                rewardButton.onClick.RemoveListener(OnRewardButtonClick);
                 rewardButton.onClick.AddListener(OnRewardButtonClick);
             }
 
