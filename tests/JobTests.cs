@@ -310,8 +310,9 @@ namespace Tests
             var boss = Find("Boss").GetComponent<Boss>();
             Assert.Equal(DeviceSize.LeftCornerPoint.x - boss.BossPositionCorrection, boss.transform.position.x, 2);
             Assert.Equal("BossAndMiniBossMusic", SoundManager.SoundManagerInstance.SoundAudioSource.clip.name);
+            boss.AttachedRenderer[0].color = new Color(1f, 0.2f, 0.6f);
             Assert.True(WaitUntil(() => boss.BossTeleportCondition == BossTeleport.TeleportOffInProgress, 7));
-            Assert.Equal(0.5f, boss.AttachedRenderer[0].color.a);
+            Assert.Equal(new Color(1f, 0.2f, 0.6f, 0.5f), boss.AttachedRenderer[0].color);
             Assert.True(Count("BossWeapon(Clone)") > 0);
             Assert.True(WaitUntil(() => boss.BossTeleportCondition == BossTeleport.TeleportOnInProgress, 4));
             Assert.Equal(1f, boss.AttachedRenderer[0].color.a);
