@@ -111,6 +111,7 @@ namespace Start
             BuildSound();
             var prefabs = Make("Prefabs", active: false);
             var managers = Make("Managers");
+            managers.AddComponent<_Script.EditorControl.EditorControl>();
             var holders = Make("Holders");
             Transform Holder(string name) => Make(name, holders).transform;
 

@@ -297,6 +297,8 @@ namespace Tests
             Assert.True(WaitUntil(() => Find("Tank(Clone)") != null, 11, () => HoldFlightAt(4.5f)));
             Assert.True(WaitUntil(() => HeartFill(2) < 1, 10, () => SteerInto("TankShell(Clone)")));
             Assert.Equal(0.2f, HeartFill(2), 3);
+            Assert.True(Shown("TankShellBlast"));
+            Assert.True(WaitUntil(() => Count("TankShellBlast") == 0, 1));
         }
     }
 }
