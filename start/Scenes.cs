@@ -169,12 +169,12 @@ namespace Start
             var levelManager = managers.AddComponent<LevelManager>();
             levelManager.LevelBackGroundHolder = Make("Backgrounds").transform;
             levelManager.IntroductionLevelIndex = new List<float> { 1, 5 };
-            var desert = Background(levelManager.LevelBackGroundHolder, "DesertBackground");
-            var snow = Background(levelManager.LevelBackGroundHolder, "SnowBackground");
+            var backgrounds = Environments.Select(e => Background(levelManager.LevelBackGroundHolder, e + "Background")).ToArray();
 
-            var bossObject = BuildBoss(bossWeapon, prefabs, Holder("BossWeaponCloneHolder"));
+            var bossWeaponHolder = Holder("BossWeaponCloneHolder");
+            var bossObject = BuildBoss(bossWeapon, prefabs, bossWeaponHolder);
             BuildCanvas();
-            BuildLevels(desert, snow, bossObject, TankPrefab(prefabs), MiniBossPrefab(prefabs, bossWeapon));
+            BuildLevels(backgrounds[0], backgrounds[1], bossObject, TankPrefab(prefabs), MiniBossPrefab(prefabs, bossWeapon, bossWeaponHolder));
         }
 
         static void BuildSound()
@@ -384,7 +384,7 @@ namespace Start
             return tank;
         }
 
-        static GameObject MiniBossPrefab(GameObject prefabs, GameObject weapon)
+        static GameObject MiniBossPrefab(GameObject prefabs, GameObject weapon, Transform weaponHolder)
         {
             var root = Make("MiniBossRoot", prefabs);
             root.AddComponent<DestroyClone>();
@@ -400,6 +400,7 @@ namespace Start
             var miniBoss = miniBossObject.AddComponent<MiniBoss>();
             miniBoss.MiniBossPositionCorrection = 1.2f;
             miniBoss.MiniBossWeapon = weapon;
+            miniBoss.MiniBossWeaponCloneHolder = weaponHolder;
             miniBoss.MiniBossWeaponCanonPoint = Make("MiniBossCanonPoint", miniBossObject).At(-1.2f, 0).transform;
             miniBoss.DefaultWeaponTag = new List<string> { "Bullet" };
             miniBoss.SpecialWeaponTag = new List<string> { "SpecialBullet", "Bomb" };
@@ -407,6 +408,8 @@ namespace Start
             miniBoss.BlastObject = blast;
             return root;
         }
+
+        static readonly string[] Environments = { "Desert", "Snow", "Forest", "City", "Sea" };
 
         public static readonly (string id, float cost, int coins)[] Packs =
         {
@@ -480,7 +483,7 @@ namespace Start
             Button("PlanePurchaseDenyNo", planePurchase);
             Label("CoinTextInPlanePurchaseMenu", planePurchase);
             var introduction = Panel("IntroductionPanel", before);
-            foreach (var environment in new[] { "Desert", "Snow", "Forest", "City", "Sea" })
+            foreach (var environment in Environments)
                 Button("Start" + environment, Panel(environment + "IntroductionPanel", introduction));
             var exit = Panel("ExitPanel", before);
             Button("ExitPanelYesButton", exit);
@@ -511,7 +514,7 @@ namespace Start
             foreach (var name in new[] { "NextLevelButton", "BackTomainMenuButtonFromWin", "FreecoinbuttonForgamewin" }) Button(name, win);
             var lose = Panel("GameLoosePanel", onGame);
             foreach (var name in new[] { "RestartButton", "BackTomainMenuButtonFromLoose", "FreecoinbuttonForgameLoose" }) Button(name, lose);
-            foreach (var environment in new[] { "Desert", "Snow", "Forest", "City", "Sea" })
+            foreach (var environment in Environments)
             {
                 Panel("GameWin" + environment, win);
                 Panel("GameLoose" + environment, lose);
