@@ -288,7 +288,7 @@ namespace UnityEngine
         static void Contact(Collider2D self, Collider2D other, bool trigger)
         {
             if (!Object.Alive(self)) return;
-            object argument = trigger ? (object)other : new Collision2D { gameObject = other.gameObject, collider = other };
+            object argument = trigger ? (object)other : new Collision2D { gameObject = other.gameObject };
             var name = trigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D";
             foreach (var mb in self.gameObject.components.OfType<MonoBehaviour>().ToList()) Call(mb, name, argument);
         }
