@@ -248,22 +248,22 @@ namespace UnityEngine
         static void Physics()
         {
             float dt = Time.deltaTime;
-            foreach (var g in AllObjects().Where(o => o.activeInHierarchy).ToList())
+            var active = AllObjects().Where(o => o.activeInHierarchy).ToList();
+            foreach (var g in active)
             {
                 var body = g.GetComponent<Rigidbody2D>();
                 if (body == null || body.constraints == RigidbodyConstraints2D.FreezeAll) continue;
                 body.velocity += new Vector2(0, -9.81f * body.gravityScale * dt);
                 g.transform.position += (Vector3)(body.velocity * dt);
             }
-            var colliders = AllObjects().Where(o => o.activeInHierarchy)
-                .SelectMany(o => o.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
+            var colliders = active.SelectMany(o => o.components.OfType<Collider2D>()).Where(c => c.enabled)
+                .Select(c => (collider: c, body: c.attachedRigidbody)).ToList();
             var touching = new List<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
-                    Collider2D a = colliders[i], b = colliders[j];
-                    var ra = a.attachedRigidbody;
-                    var rb = b.attachedRigidbody;
+                    var (a, ra) = colliders[i];
+                    var (b, rb) = colliders[j];
                     if ((ra == null && rb == null) || (ra != null && ra == rb) || !Overlap(a, b)) continue;
                     touching.Add(a.id < b.id ? (a, b) : (b, a));
                 }
