@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using _Script.Menu;
 using _Script.PlayerFlight;
 using GoogleMobileAds.Api;
@@ -142,8 +141,5 @@ namespace Tests
 
         protected void Unlock(params int[] levels) =>
             Prefs(levels.Select(level => ((level == 5 ? "Snow" : "Desert") + level, (object)1)).ToArray());
-
-        protected static T Field<T>(object target, string name) =>
-            (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
     }
 }
