@@ -500,7 +500,7 @@ namespace Start
             Button("FlyTheplaneButton", running);
             Button("PauseButton", running);
             var hearts = Panel("HeartBar", running, true);
-            for (int i = 1; i <= 3; i++) Make("HeartFill", Make("Heart" + i, hearts)).AddComponent<Image>();
+            for (int i = 1; i <= 4; i++) Make("HeartFill", Make("Heart" + i, hearts)).AddComponent<Image>();
             Label("CoinTextInGame", running);
             Label("LevelDetails", running);
             var pause = Panel("PausePanel", onGame);

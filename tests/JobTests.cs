@@ -284,13 +284,16 @@ namespace Tests
             Boot();
             StartLevel(1);
             Assert.True(WaitUntil(() => !FlightManager.IsFlightPresent, 10, () => SteerInto("Lazer(Clone)")));
-            Assert.Equal(2, HeartsShown);
-            Assert.Equal(1f, HeartFill(1));
+            Assert.Equal(3, HeartsShown);
+            Assert.Equal(1f, HeartFill(2));
             Wait(2.9f);
             Assert.False(FlightManager.IsFlightPresent);
             Wait(0.3f);
             Assert.True(FlightManager.IsFlightPresent);
             Assert.True(WaitUntil(() => !FlightManager.IsFlightPresent, 10, () => SteerInto("Lazer(Clone)")));
+            Assert.Equal(2, HeartsShown);
+            Assert.True(WaitUntil(() => FlightManager.IsFlightPresent, 4));
+            Assert.True(WaitUntil(() => !FlightManager.IsFlightPresent, 20, () => SteerInto("Lazer(Clone)", "Missile(Clone)")));
             Assert.Equal(1, HeartsShown);
 
             Assert.True(WaitUntil(() => Count("Lazer(Clone)") == 0 && FlightManager.IsFlightPresent, 10));
@@ -464,7 +467,7 @@ namespace Tests
             Click("RestartButton");
             Wait(0.1f);
             Assert.Equal(LevelCondition.Playing, LevelManager.LevelManagerInstance.CurrentLevelCondition);
-            Assert.Equal(3, HeartsShown);
+            Assert.Equal(4, HeartsShown);
             Assert.False(Shown("GameLooseDesert"));
 
             var lost = WaitUntil(() => Menu.Status == GameStatus.InGameLooseMenu, 30, () => SteerInto("Lazer(Clone)", "Missile(Clone)"));

@@ -65,20 +65,20 @@ namespace Tests
             Boot();
             Menu.OnLevelSelectionComplete();
             Menu.SetHealthOfTheHeart(-0.3f);
-            Assert.Equal(0.7f, HeartFill(2), 3);
+            Assert.Equal(0.7f, HeartFill(3), 3);
             Menu.SetHealthOfTheHeart(0.5f);
             Menu.SetHealthOfTheHeart(1.5f);
-            Assert.Equal(0.7f, HeartFill(2), 3);
+            Assert.Equal(0.7f, HeartFill(3), 3);
             Menu.SetHealthOfTheHeart(-0.4f);
             Menu.SetHealthOfTheHeart(-0.35f);
-            Assert.Equal(2, HeartsShown);
-            Assert.Equal(0f, HeartFill(2));
+            Assert.Equal(3, HeartsShown);
+            Assert.Equal(0f, HeartFill(3));
 
             Menu.SetHealthOfTheHeart(-0.6f);
             Menu.AddHeart();
-            Assert.Equal(3, HeartsShown);
-            Assert.Equal(1f, HeartFill(1));
-            Assert.Equal(0.4f, HeartFill(2), 3);
+            Assert.Equal(4, HeartsShown);
+            Assert.Equal(1f, HeartFill(2));
+            Assert.Equal(0.4f, HeartFill(3), 3);
         }
 
         [Fact]
@@ -273,14 +273,18 @@ namespace Tests
             Menu.SetHealthOfTheHeart(-0.9f);
             manager.GetPowerUp(TypeOfPowerUp.HalfLife, flight.transform.position);
             Wait(0.05f);
-            var healed = HeartFill(2);
+            var healed = HeartFill(3);
             Assert.InRange(healed, 0.3f, 0.7f);
             Menu.SetHealthOfTheHeart(-1f);
-            Assert.Equal(2, HeartsShown);
+            Assert.Equal(3, HeartsShown);
             Assert.True(WaitUntil(() => FlightManager.IsFlightPresent, 4));
             manager.GetPowerUp(TypeOfPowerUp.FullLife, Flight.FlightReference.transform.position);
             Wait(0.05f);
-            Assert.Equal(3, HeartsShown);
+            Assert.Equal(4, HeartsShown);
+            manager.GetPowerUp(TypeOfPowerUp.FullLife, Flight.FlightReference.transform.position);
+            Wait(0.05f);
+            Assert.Equal(4, HeartsShown);
+            Assert.DoesNotContain("exception:", Printed);
         }
 
         [Fact]
@@ -289,14 +293,14 @@ namespace Tests
             Unlock(2, 4);
             Boot();
             StartLevel(4);
-            Assert.True(WaitUntil(() => HeartFill(2) < 1, 10, () => SteerInto("BossWeapon(Clone)")));
-            Assert.Equal(0.5f, HeartFill(2), 3);
+            Assert.True(WaitUntil(() => HeartFill(3) < 1, 10, () => SteerInto("BossWeapon(Clone)")));
+            Assert.Equal(0.5f, HeartFill(3), 3);
 
             Restart();
             StartLevel(2);
             Assert.True(WaitUntil(() => Find("Tank(Clone)") != null, 11, () => HoldFlightAt(4.5f)));
-            Assert.True(WaitUntil(() => HeartFill(2) < 1, 10, () => SteerInto("TankShell(Clone)")));
-            Assert.Equal(0.2f, HeartFill(2), 3);
+            Assert.True(WaitUntil(() => HeartFill(3) < 1, 10, () => SteerInto("TankShell(Clone)")));
+            Assert.Equal(0.2f, HeartFill(3), 3);
             Assert.True(Shown("TankShellBlast"));
             Assert.True(WaitUntil(() => Count("TankShellBlast") == 0, 1));
         }
