@@ -110,13 +110,14 @@ public class AdsManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Each call replaces the previous InterstitialAd object.
+    /// Each call destroys and replaces the previous InterstitialAd object.
     /// </summary>
     private void RequestInterstitial()
     {
         string androidAdUnitInter = AppInterstitialId;
 
         // request the ads
+        interstitial?.Destroy();
         interstitial = new InterstitialAd(androidAdUnitInter);
 
         // Create an empty ad request.

@@ -3,6 +3,7 @@ using UnityEngine.Events;
 using System.Collections;
 
 using Firebase.Analytics;
+using Firebase.Extensions;
 
 public class AnalyticsManager : MonoBehaviour
 {
@@ -80,7 +81,8 @@ public class AnalyticsManager : MonoBehaviour
     private static void Initialization()
     {
         // isInitialized changes inside this continuation, some time after the caller has returned.
-        Firebase.FirebaseApp.CheckAndFixDependenciesAsync().ContinueWith(task =>
+        // It runs on the main thread, as the engine calls in InitializeFirebase need.
+        Firebase.FirebaseApp.CheckAndFixDependenciesAsync().ContinueWithOnMainThread(task =>
         {
             var dependencyStatus = task.Result;
             if (dependencyStatus == Firebase.DependencyStatus.Available)

@@ -1,9 +1,11 @@
+using System.Globalization;
 using System.Linq;
 using _Script.Boss;
 using _Script.DeviceSize;
 using _Script.InAppPurchase;
 using _Script.LevelDesign;
 using _Script.Menu;
+using _Script.Menu.DailyRewards;
 using _Script.MiniBoss;
 using _Script.PlayerFlight;
 using _Script.PlayerWeapons;
@@ -49,6 +51,10 @@ namespace Tests
             Click("ExitPanelYesButton");
             Assert.True(EngineLoop.HasQuit);
             Assert.Equal(50, StoredCoins);
+            Restart();
+            Escape();
+            Click("ExitPanelYesButton");
+            Assert.Equal(50, StoredCoins);
 
             RewardClaimedToday(0);
             Restart();
@@ -74,6 +80,17 @@ namespace Tests
             Assert.False(TryClick("0"));
             Click("1");
             Assert.Equal(70, StoredCoins);
+
+            DailyRewardServer.ResetAllTime();
+            CultureInfo.CurrentCulture = new CultureInfo("ko-KR");
+            Restart();
+            Click("GameStartButton");
+            Click("0");
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            Restart();
+            Click("GameStartButton");
+            Assert.True(Shown("StoryPanel"));
+            Assert.DoesNotContain("exception:", Printed);
         }
 
         [Fact]
@@ -196,7 +213,7 @@ namespace Tests
             Assert.Contains("url: " + Menu.RateUsUrl, Printed);
             Menu.RateUsUrl = "not a url";
             Click("RateButton");
-            Assert.Contains("url: www.studio-games.example", Printed);
+            Assert.Contains("url: https://www.studio-games.example", Printed);
             Click("SkiGame");
             Assert.Contains("url: " + Menu.SkiGameurl, Printed);
             Click("CrossButtonForPromotionalPanel");
@@ -244,6 +261,9 @@ namespace Tests
             Wait(8.5f);
             Assert.True(Shown("FireButton"));
             Assert.True(WaitUntil(() => Count("Missile(Clone)") > 0 && Count("Coin(Clone)") > 0, 3));
+            Assert.True(WaitUntil(() => Find("CoinBulkHolder") != null, 12));
+            var row = Find("CoinBulkHolder").transform;
+            Assert.Equal(10, Enumerable.Range(0, row.childCount).Select(i => row.GetChild(i).position.x).Distinct().Count());
             Assert.True(WaitUntil(() => Menu.Status == GameStatus.InGameWinMenu, 20));
             Assert.True(Shown("GameWinPanel"));
         }
@@ -375,6 +395,22 @@ namespace Tests
             Assert.True(tank.transform.position.x < startX);
             Assert.NotEqual(Quaternion.identity, tank.GetComponent<TanakManager>().Bazooka.transform.rotation);
             Assert.True(WaitUntil(() => Count("TankShell(Clone)") > 0, 3));
+            var fired = EngineLoop.AllObjects().Where(g => g.name == "TankShell(Clone)").ToList();
+            GameObject NewShell() => EngineLoop.AllObjects().FirstOrDefault(g => g.name == "TankShell(Clone)" && !fired.Contains(g));
+            Assert.True(WaitUntil(() => NewShell() != null, 3, () => HoldFlightAt(4.5f)));
+            var shell = NewShell().transform;
+            var from = shell.position;
+            var plane = Flight.FlightReference.transform.position;
+            EngineLoop.Frame();
+            var moved = shell.position - from;
+            Assert.Equal(0f, moved.x * (plane.y - from.y) - moved.y * (plane.x - from.x), 3);
+
+            PowerUpManager.PowerUpManagerInstance.GetPowerUp(TypeOfPowerUp.Bomb, Flight.FlightReference.transform.position);
+            Wait(0.05f);
+            Click("PowerUpFireButton");
+            Find("Bomb(Clone)").transform.position = tank.transform.position;
+            Assert.True(WaitUntil(() => Shown("BombBlast"), 0.1f));
+            Assert.True(WaitUntil(() => Find("Bomb(Clone)") == null, 0.7f));
             Assert.True(WaitUntil(() => !tank.GetComponent<Collider2D>().enabled, 12, () =>
             {
                 HoldFlightAt(tank.transform.position.y);

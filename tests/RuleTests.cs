@@ -168,12 +168,31 @@ namespace Tests
             Assert.Equal(LevelCondition.Playing, LevelManager.LevelManagerInstance.CurrentLevelCondition);
 
             Restart();
+            Find("EnemyWeaponGenerationPoint").transform.localPosition = new Vector3(9.5f, 1f, 0f);
             StartLevel(1);
-            Wait(15f);
+            var spawned = new HashSet<GameObject>();
+            void Spawns()
+            {
+                foreach (var g in EngineLoop.AllObjects().Where(g => g.name == "Lazer(Clone)" || g.name == "Missile(Clone)"))
+                    if (spawned.Add(g)) Assert.InRange(g.transform.position.y, 1f - 4 * 1.2f - 0.01f, 1f + 4 * 1.2f + 0.01f);
+            }
+            WaitUntil(() => false, 15f, Spawns);
             Assert.Equal(0, Count("Lazer(Clone)"));
-            Wait(5f);
+            WaitUntil(() => false, 5f, Spawns);
             Assert.Equal(0, Count("Lazer(Clone)"));
             Assert.True(Count("Missile(Clone)") > 0);
+
+            // Left in its coin step, the level's coins stop too: none come in the next start's
+            // obstacle step.
+            Click("PauseButton");
+            Click("BackToMainMenuButtonFromGame");
+            Click("PausePanelYesButton");
+            Wait(1f);
+            Click("PlaneSelectButton");
+            Click("Level1");
+            Click("StartDesert");
+            Wait(9.5f);
+            Assert.Equal(0, Count("Coin(Clone)"));
         }
 
         [Fact]
@@ -203,6 +222,19 @@ namespace Tests
                 HoldFlightAt(0.5f);
                 TryClick("FireButton");
             }));
+
+            // Weapons without a blast effect and a boss without a blast object still work.
+            boss.BossWeapon.GetComponent<_Script.EnemyWeapons.Boos.BossWeapon>().WeaponBlastEffect = null;
+            boss.BlastObject = null;
+            var fired = EngineLoop.AllObjects().Where(g => g.name == "BossWeapon(Clone)").ToList();
+            Assert.True(WaitUntil(() => EngineLoop.AllObjects().Any(g => g.name == "BossWeapon(Clone)" && !fired.Contains(g)), 10));
+            boss.SpecialHealthReduceFactorPercentage = 1;
+            Assert.True(WaitUntil(() => Menu.Status == GameStatus.InGameWinMenu, 30, () =>
+            {
+                HoldFlightAt(0.5f);
+                TryClick("FireButton");
+            }));
+            Assert.DoesNotContain("exception:", Printed);
         }
 
         [Fact]
@@ -239,9 +271,10 @@ namespace Tests
             Boot();
             StartLevel(2);
             var shells = new HashSet<GameObject>();
+            // The plane moves to the other height after each shot, so the aimed shells miss it.
             WaitUntil(() => false, 24, () =>
             {
-                HoldFlightAt(4.5f);
+                HoldFlightAt(shells.Count % 2 == 0 ? 4.5f : -4.5f);
                 foreach (var shell in EngineLoop.AllObjects().Where(g => g.name == "TankShell(Clone)")) shells.Add(shell);
             });
             Assert.Equal(4, shells.Count);

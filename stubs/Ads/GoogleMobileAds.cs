@@ -51,6 +51,7 @@ namespace GoogleMobileAds.Api
         public InterstitialAd(string adUnitId) { _adUnitId = adUnitId; }
         public void LoadAd(AdRequest request) => _loaded = true;
         public bool IsLoaded() => _loaded;
+        public void Destroy() => _loaded = false;
 
         public void Show()
         {

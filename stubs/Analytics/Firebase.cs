@@ -1,23 +1,31 @@
-// Stand-in for the Firebase SDK (Firebase, Firebase.Analytics): setup always finds its dependencies,
-// and analytics calls are printed, one line each, instead of being sent.
+// Stand-in for the Firebase SDK (Firebase, Firebase.Extensions, Firebase.Analytics): setup always finds
+// its dependencies, and analytics calls are printed, one line each, instead of being sent.
 using System;
 using System.Globalization;
+using System.Threading.Tasks;
+using UnityEngine;
 
 namespace Firebase
 {
     public enum DependencyStatus { Available, UnavilableDisabled, UnavailableInvalid, UnavailableMissing, UnavailableUpdaterequired, UnavailableUpdating, UnavailableOther }
 
-    // A task that has already completed: its continuation runs at once, on the caller's thread.
-    public class DependencyTask
-    {
-        public DependencyStatus Result { get; }
-        internal DependencyTask(DependencyStatus result) { Result = result; }
-        public void ContinueWith(Action<DependencyTask> continuation) => continuation(this);
-    }
-
     public static class FirebaseApp
     {
-        public static DependencyTask CheckAndFixDependenciesAsync() => new DependencyTask(DependencyStatus.Available);
+        public static Task<DependencyStatus> CheckAndFixDependenciesAsync() => Task.FromResult(DependencyStatus.Available);
+    }
+}
+
+namespace Firebase.Extensions
+{
+    public static class TaskExtension
+    {
+        // A finished task's continuation runs at once when the caller is on the main thread; else it
+        // is handed to the main thread's next frame.
+        public static void ContinueWithOnMainThread<T>(this Task<T> task, Action<Task<T>> continuation)
+        {
+            if (task.IsCompleted && EngineLoop.OnMainThread) continuation(task);
+            else task.ContinueWith(done => EngineLoop.Post(() => continuation(done)));
+        }
     }
 }
 

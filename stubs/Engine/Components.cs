@@ -91,21 +91,27 @@ namespace UnityEngine
         readonly Dictionary<string, bool> _bools = new Dictionary<string, bool>();
         internal float playedTime;
         internal int eventsSent;
+        bool _updated;
 
         public AnimationClip clip { get => m_Clip; set => m_Clip = value; }
         public void SetBool(string name, bool value) => _bools[name] = value;
 
+        // As in the engine, an animator turned on has no clip info until it has been updated once.
         public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex) =>
-            clip == null ? new AnimatorClipInfo[0] : new[] { new AnimatorClipInfo { clip = clip } };
+            clip == null || !_updated ? new AnimatorClipInfo[0] : new[] { new AnimatorClipInfo { clip = clip } };
+
+        public void Update(float deltaTime) => Advance(deltaTime);
 
         internal override void BecameLive()
         {
             playedTime = 0;
             eventsSent = 0;
+            _updated = false;
         }
 
         internal void Advance(float dt)
         {
+            _updated = true;
             if (clip == null) return;
             playedTime += dt;
             while (eventsSent < clip.events.Count && clip.events[eventsSent].time <= playedTime)

@@ -2,9 +2,11 @@
 // animation events, destruction, cloning and scene loading. The start program drives it.
 using System;
 using System.Collections;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -19,6 +21,13 @@ namespace UnityEngine
         static readonly HashSet<(Collider2D, Collider2D)> _contacts = new HashSet<(Collider2D, Collider2D)>();
         static readonly Dictionary<(Type, string), MethodInfo> _methods = new Dictionary<(Type, string), MethodInfo>();
         static bool _loading;
+        static int _mainThread = Thread.CurrentThread.ManagedThreadId;
+        static readonly ConcurrentQueue<Action> _posted = new ConcurrentQueue<Action>();
+
+        public static bool OnMainThread => Thread.CurrentThread.ManagedThreadId == _mainThread;
+
+        // Runs the action on the main thread at the start of the next frame.
+        internal static void Post(Action action) => _posted.Enqueue(action);
 
         public static bool HasQuit { get; internal set; }
 
@@ -49,6 +58,8 @@ namespace UnityEngine
             Time.timeScale = 1f;
             Input.keyDown = KeyCode.None;
             HasQuit = false;
+            _mainThread = Thread.CurrentThread.ManagedThreadId;
+            while (_posted.TryDequeue(out _)) { }
         }
 
         public static void PressKey(KeyCode key) => Input.keyDown = key;
@@ -68,6 +79,7 @@ namespace UnityEngine
         {
             Time.frameCount++;
             Time.time += Time.deltaTime;
+            while (_posted.TryDequeue(out var posted)) Guard(posted, null);
             foreach (var mb in LiveBehaviours().OfType<MonoBehaviour>().Where(m => !m.started).ToList())
             {
                 if (!mb.live) continue;
@@ -295,7 +307,7 @@ namespace UnityEngine
 
         // Copies the object's whole hierarchy: a component of the same type for each, with its saved
         // fields; references inside the original point at their copies.
-        internal static Object Clone(Object original)
+        internal static Object Clone(Object original, Vector3? position = null, Quaternion? rotation = null)
         {
             var source = original as GameObject ?? (original as Component)?.gameObject;
             if (!Object.Alive(source)) throw new ArgumentException("The Object you want to instantiate is null.");
@@ -307,8 +319,8 @@ namespace UnityEngine
                 if (pair.Key is Component from) CopyFields(from, (Component)pair.Value, map);
             _loading = wasLoading;
             copy.name = source.name + "(Clone)";
-            copy.transform.localPosition = source.transform.position;
-            copy.transform.localRotation = source.transform.rotation;
+            copy.transform.localPosition = position ?? source.transform.position;
+            copy.transform.localRotation = rotation ?? source.transform.rotation;
             Refresh(copy);
             return original is Component ? map[original] : copy;
         }

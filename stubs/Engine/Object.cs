@@ -34,6 +34,8 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original) => EngineLoop.Clone(original);
         public static T Instantiate<T>(T original) where T : Object => (T)EngineLoop.Clone(original);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
+            (T)EngineLoop.Clone(original, position, rotation);
         public static void Destroy(Object obj, float t = 0f) => EngineLoop.ScheduleDestroy(obj, t);
         [Obsolete("use Destroy")] public static void DestroyObject(Object obj, float t = 0f) => Destroy(obj, t);
 

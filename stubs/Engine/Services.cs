@@ -12,7 +12,6 @@ namespace UnityEngine
         internal static float frameStep = 1f / 60f;
         public static float timeScale { get; set; } = 1f;
         public static float deltaTime => frameStep * timeScale;
-        public static float fixedDeltaTime => 0.02f;
         public static float time { get; internal set; }
         public static int frameCount { get; internal set; }
     }
@@ -55,8 +54,10 @@ namespace UnityEngine
 
     public static class SystemInfo
     {
-        public static string deviceUniqueIdentifier =>
-            Environment.MachineName.Aggregate(17L, (h, c) => (h * 31 + c) % 0xFFFFFFFFL).ToString("x8");
+        // Like other engine calls, it may only be made on the main thread.
+        public static string deviceUniqueIdentifier => !EngineLoop.OnMainThread
+            ? throw new InvalidOperationException("deviceUniqueIdentifier can only be called from the main thread")
+            : Environment.MachineName.Aggregate(17L, (h, c) => (h * 31 + c) % 0xFFFFFFFFL).ToString("x8");
     }
 
     // Kept in a file (one "key<TAB>i|s<TAB>value" line each), written on each change.

@@ -27,9 +27,8 @@ namespace _Script.BackGround
 
         void Update()
         {
-            // Uses the fixed timestep, not the frame time, so scroll per second changes with frame
-            // rate.
-            Vector2 toscroll = _offset * ScrollSpeed * Time.fixedDeltaTime;
+            // Uses the frame time, so scroll per second is the same at any frame rate.
+            Vector2 toscroll = _offset * ScrollSpeed * Time.deltaTime;
             _backGroundMaterial.mainTextureOffset += toscroll;
         }
     }

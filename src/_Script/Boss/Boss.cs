@@ -367,6 +367,7 @@ namespace _Script.Boss
            }
            else
            {
+               Menumanager.MenumanagerReference.OnLevelComplete(0f);
                gameObject.SetActive(false);
            }
         }
@@ -393,8 +394,8 @@ namespace _Script.Boss
             {
                 if (GreenHelathBar != null)
                 {
-                    // Resets the bar to a fixed 2 by 2 scale, not to the stored initial width.
-                    GreenHelathBar.transform.localScale = new Vector3(2f, 2f, 1f);
+                    // Resets the bar to its stored initial width.
+                    GreenHelathBar.transform.localScale = new Vector3(_initialScaleofGreenHealthBar, GreenHelathBar.transform.localScale.y, GreenHelathBar.transform.localScale.z);
                 }
             }
         }

@@ -112,13 +112,12 @@ namespace _Script.Coin
                       float finalPosition = 0f;
                       if (isApperiingAtHigherPoint)
                       {
-                          // Offset counts the origin y once per step too, e.g. y 1, step 2, gap 3:
-                          // 1+6+2 = 9.
-                          finalPosition = originPointY + (randomIndex * DistanceBetweenEachCoin) + randomIndex * originPointY;
+                          // E.g. y 1, step 2, gap 3: 1+6 = 7.
+                          finalPosition = originPointY + (randomIndex * DistanceBetweenEachCoin);
                       }
                       else
                       {
-                          finalPosition = originPointY - (randomIndex * DistanceBetweenEachCoin) - randomIndex * originPointY;
+                          finalPosition = originPointY - (randomIndex * DistanceBetweenEachCoin);
                       }
                       coinGameObject.transform.localPosition = new Vector3(OriginPoint.localPosition.x,
                           finalPosition, OriginPoint.localPosition.z);
@@ -148,11 +147,11 @@ namespace _Script.Coin
             float finalPosition = 0f;
             if (isApperiingAtHigherPoint)
             {
-                finalPosition = originPointY + (randomIndex * DistanceBetweenEachCoin) + randomIndex * originPointY;
+                finalPosition = originPointY + (randomIndex * DistanceBetweenEachCoin);
             }
             else
             {
-                finalPosition = originPointY - (randomIndex * DistanceBetweenEachCoin) - randomIndex * originPointY;
+                finalPosition = originPointY - (randomIndex * DistanceBetweenEachCoin);
             }
 
             GameObject holder = new GameObject("CoinBulkHolder");
@@ -174,7 +173,7 @@ namespace _Script.Coin
                 Sprite coinSprit = LevelManager.CurrentLevelInstance.CoinSprite;
                 coinObject.GetComponent<CoinScript>().SetUpCoinSprite(coinSprit);
                 coinObject.transform.SetParent(holder.transform, true);
-                coinObject.transform.localPosition = new Vector3(OriginPoint.localPosition.x+(i*coinWidth),
+                coinObject.transform.localPosition = new Vector3(OriginPoint.localPosition.x+((i+1)*coinWidth),
                     finalPosition, OriginPoint.localPosition.z);
             }
             

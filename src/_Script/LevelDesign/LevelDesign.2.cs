@@ -140,7 +140,7 @@ namespace _Script.LevelDesign
 
         /// <summary>
         /// The order matters: steps are reset before the coroutine reads their flags, and the
-        /// previous step's weapons and coins are stopped before new ones are created.
+        /// weapons and coins of the step that was running are stopped before new ones are created.
         /// </summary>
         public void StartAnewLevel()
         {              
@@ -154,7 +154,8 @@ namespace _Script.LevelDesign
             SetupBackGroundAndMenu();
             //create new flight
             PlayerFlight.FlightManager.FlightManagerInstance.CreateFlight(0);
-            //Stop processes in previous lvl.
+            //Stop processes in previous lvl: the step that was running when it ended.
+            _previouLevelsOptionInProcess = _currentLevelOptionInProcess;
             StopPreviousProcess();
             //create level with various option. ie missile,Boss,tank,drone etc.
             CreateLevelWithOptions();

@@ -569,8 +569,7 @@ namespace _Script.Menu
                 {
                     return;
                 }
-                // _coin is loaded from PlayerPrefs here. It starts at 0 in Awake, so the coin text
-                // shows 0 until this runs.
+                // _coin is loaded from PlayerPrefs again here, as it may have changed since Awake.
                 _coin = CoinPlayerPreference;
                 
                 CrossPromotionationalPanel.SetActive(true);
@@ -788,7 +787,7 @@ namespace _Script.Menu
                 SoundManager.SoundManagerInstance.SetSfx = AudioclipListForSfx.ButtonClick;
                 // Falls back to a fixed site when RateUsUrl is not an absolute URI, including when
                 // it is empty or null.
-                Application.OpenURL(Uri.IsWellFormedUriString(RateUsUrl,UriKind.Absolute) ? RateUsUrl : "www.studio-games.example");
+                Application.OpenURL(Uri.IsWellFormedUriString(RateUsUrl,UriKind.Absolute) ? RateUsUrl : "https://www.studio-games.example");
             });
 
             PlanePurchaseConfirmYes.onClick.AddListener(() =>
@@ -860,7 +859,8 @@ namespace _Script.Menu
                 Status = GameStatus.InPlaneSelectionMenu;
             });
 
-            // _coin is still 0 at this point because it has not been loaded.
+            // _coin is loaded here, so a quit before GameStartButton stores the same coins back.
+            _coin = CoinPlayerPreference;
             CoinTextInGame.text = _coin.ToString();
 
             // The power-up button starts hidden with no sprite. The Bomb type is ignored when

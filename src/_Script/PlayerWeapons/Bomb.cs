@@ -55,8 +55,9 @@ namespace _Script.PlayerWeapons
         {
             var othertag = other.gameObject.tag;
 
-            // Contact with tags not on the list is ignored, and the bomb keeps flying.
-            if (TagAllowedForCollision.Contains(othertag) == false)
+            // Contact with tags not on the list is ignored, and the bomb keeps flying; a bomb that
+            // has blasted ignores any further contact.
+            if (_isCollided || TagAllowedForCollision.Contains(othertag) == false)
             {
                 return;
             }
@@ -88,7 +89,9 @@ namespace _Script.PlayerWeapons
             sprite.enabled = false;
 
             // Destruction waits for the length of the clip currently playing on the blast
-            // Animator, so the effect finishes before the bomb is removed.
+            // Animator, so the effect finishes before the bomb is removed. The Animator is updated
+            // once first, since one just turned on has no clip info yet.
+            blasteffect.GetComponent<Animator>().Update(0f);
             Destroy(gameObject, blasteffect.gameObject.GetComponent<Animator>().GetCurrentAnimatorClipInfo(0)[0].clip.length);
 
         }

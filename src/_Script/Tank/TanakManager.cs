@@ -152,7 +152,8 @@ namespace _Script.Tank
                     _fireCount++;
                     GameObject firedTankBlast = Instantiate(ShellBlastEffect);
                     firedTankBlast.transform.position = TankCanonPoint.position;
-                    GameObject firedTankShell = Instantiate(Shell);
+                    // Made at the cannon, so the shell aims from there when it is enabled.
+                    GameObject firedTankShell = Instantiate(Shell, TankCanonPoint.position, Quaternion.identity);
                     firedTankShell.transform.position = TankCanonPoint.position;
                     // The shell is turned 15 degrees back from the bazooka, 320 in the example
                     // above. Its path comes from its own direction toward the player, not from
@@ -168,7 +169,7 @@ namespace _Script.Tank
                         _fireCount++;
                         GameObject firedTankBlast = Instantiate(ShellBlastEffect);
                         firedTankBlast.transform.position = TankCanonPoint.position;
-                        GameObject firedTankShell = Instantiate(Shell);
+                        GameObject firedTankShell = Instantiate(Shell, TankCanonPoint.position, Quaternion.identity);
                         firedTankShell.transform.position = TankCanonPoint.position;
                         firedTankShell.transform.rotation = Bazooka.transform.rotation * Quaternion.Euler(0, 0, -15f);
                     }

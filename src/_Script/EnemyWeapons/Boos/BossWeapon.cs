@@ -78,8 +78,7 @@ namespace _Script.EnemyWeapons.Boos
 
         /// <summary>
         /// The tag is forced here so other scripts can find this object by it, whatever the prefab
-        /// was given. WeaponBlastEffect is read without a null check here, so it must be assigned
-        /// even though Blast allows null.
+        /// was given. WeaponBlastEffect may be left unassigned, as in Blast.
         /// </summary>
         public virtual void Awake()
         {
@@ -89,7 +88,7 @@ namespace _Script.EnemyWeapons.Boos
             WeaponCollider = gameObject.GetComponent<Collider2D>();
 
             CurrentWeaponCondition = WeaponCondition.Running;
-            if (WeaponBlastEffect.activeInHierarchy) WeaponBlastEffect.SetActive(false);
+            if (WeaponBlastEffect != null && WeaponBlastEffect.activeInHierarchy) WeaponBlastEffect.SetActive(false);
 
             // Zero gravity keeps the projectile on a straight horizontal path; movement comes only
             // from Translate in Update.
@@ -169,6 +168,8 @@ namespace _Script.EnemyWeapons.Boos
             {
                 CurrentWeaponCondition = WeaponCondition.WaitingForDesroy;
                 WeaponBlastEffect.SetActive(true);
+                // Updated once, since an Animator just turned on has no clip info yet.
+                WeaponBlastEffect.GetComponent<Animator>().Update(0f);
                 var timeToDestroy = WeaponBlastEffect.GetComponent<Animator>().GetCurrentAnimatorClipInfo(0)[0].clip.length;
                 Destroy(gameObject, timeToDestroy);
             }

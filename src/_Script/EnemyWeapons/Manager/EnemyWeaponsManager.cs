@@ -94,14 +94,12 @@ namespace _Script.EnemyWeapons.Manager
                     float incDecInWeaponY = 0f;
                     if (boolean)
                     {
-                        // The spawn Y is also added incOrDec times, so the offset grows with the
-                        // spawn height. For example, Y = 1, incOrDec = 2 and a distance of 0.5
-                        // give 1 + 1 + 2 = 4.
-                        incDecInWeaponY = weaponSpawnY + incOrDec * DistanceBetweenEachMissile + incOrDec * weaponSpawnY;
+                        // For example, Y = 1, incOrDec = 2 and a distance of 0.5 give 1 + 1 = 2.
+                        incDecInWeaponY = weaponSpawnY + incOrDec * DistanceBetweenEachMissile;
                     }
                     else
                     {
-                        incDecInWeaponY = weaponSpawnY - incOrDec * DistanceBetweenEachMissile - incOrDec * weaponSpawnY;
+                        incDecInWeaponY = weaponSpawnY - incOrDec * DistanceBetweenEachMissile;
                     }
 
 
@@ -139,11 +137,11 @@ namespace _Script.EnemyWeapons.Manager
                     float incDecInWeaponY = 0f;
                     if (boolean)
                     {
-                        incDecInWeaponY = weaponSpawnY + incOrDec * DistanceBetweenEachMissile + incOrDec * weaponSpawnY;
+                        incDecInWeaponY = weaponSpawnY + incOrDec * DistanceBetweenEachMissile;
                     }
                     else
                     {
-                        incDecInWeaponY = weaponSpawnY - incOrDec * DistanceBetweenEachMissile - incOrDec * weaponSpawnY;
+                        incDecInWeaponY = weaponSpawnY - incOrDec * DistanceBetweenEachMissile;
                     }
 
 

@@ -50,18 +50,18 @@ namespace _Script.Menu.DailyRewards
             DateTime startTime  = DateTime.ParseExact(str, "O", CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind);
 
             //setting the start Time of reward in player preferences
-            PlayerPrefs.SetString("Start_Time", startTime.ToString());
+            PlayerPrefs.SetString("Start_Time", startTime.ToString(CultureInfo.InvariantCulture));
 
             //Setting the NextRewardTime to reward only after 24 Hrs.
             DateTime nextRewardTime = startTime.AddDays(1);
-            PlayerPrefs.SetString("Next_Reward_Time",nextRewardTime.ToString());
+            PlayerPrefs.SetString("Next_Reward_Time",nextRewardTime.ToString(CultureInfo.InvariantCulture));
 
             ///Setting the ResetTime to Reset the rewards
             ///if there is time gap of more than 24 Hrs
             DateTime rewardResetTime = nextRewardTime.AddDays(1);
-            // Dates are saved with the current culture's default format and read back with
-            // DateTime.Parse.
-            PlayerPrefs.SetString("Reward_Reset_Time", rewardResetTime.ToString());
+            // Dates are saved and read back in the invariant culture's format, so a change of device
+            // language or region reads them alike.
+            PlayerPrefs.SetString("Reward_Reset_Time", rewardResetTime.ToString(CultureInfo.InvariantCulture));
 
         }
 
@@ -90,7 +90,7 @@ namespace _Script.Menu.DailyRewards
             if (PlayerPrefs.HasKey("Reward_Reset_Time"))
             {
                 // if RewardResetTime is less then currect Time then reward needs to be reset
-                bool _condition = DateTime.Parse(PlayerPrefs.GetString("Reward_Reset_Time")).Date <= System.DateTime.Now.Date;
+                bool _condition = DateTime.Parse(PlayerPrefs.GetString("Reward_Reset_Time"), CultureInfo.InvariantCulture).Date <= System.DateTime.Now.Date;
 
                 if (_condition)
                 {
@@ -116,7 +116,7 @@ namespace _Script.Menu.DailyRewards
             {
 
                 // if nextrewawrd is smaller or equal to current Date then Reward is required
-                bool _result = DateTime.Parse(PlayerPrefs.GetString("Next_Reward_Time")).Date <= System.DateTime.Now.Date;
+                bool _result = DateTime.Parse(PlayerPrefs.GetString("Next_Reward_Time"), CultureInfo.InvariantCulture).Date <= System.DateTime.Now.Date;
 
                 if (_result)
                 {
