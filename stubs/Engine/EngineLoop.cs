@@ -24,7 +24,7 @@ namespace UnityEngine
         static int _mainThread = Thread.CurrentThread.ManagedThreadId;
         static readonly ConcurrentQueue<Action> _posted = new ConcurrentQueue<Action>();
 
-        public static bool OnMainThread => Thread.CurrentThread.ManagedThreadId == _mainThread;
+        internal static bool OnMainThread => Thread.CurrentThread.ManagedThreadId == _mainThread;
 
         // Runs the action on the main thread at the start of the next frame.
         internal static void Post(Action action) => _posted.Enqueue(action);
