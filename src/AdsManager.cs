@@ -54,8 +54,7 @@ public class AdsManager : MonoBehaviour
 
     private IEnumerator InitializeAds()
     {
-        string appId = AppId;
-        MobileAds.Initialize(appId);
+        MobileAds.Initialize(AppId);
         RequestInterstitial();
 
         rewardBasedVideo = RewardBasedVideoAd.Instance;
@@ -114,11 +113,9 @@ public class AdsManager : MonoBehaviour
     /// </summary>
     private void RequestInterstitial()
     {
-        string androidAdUnitInter = AppInterstitialId;
-
         // request the ads
         interstitial?.Destroy();
-        interstitial = new InterstitialAd(androidAdUnitInter);
+        interstitial = new InterstitialAd(AppInterstitialId);
 
         // Create an empty ad request.
         AdRequest request = new AdRequest.Builder().Build();
@@ -128,9 +125,8 @@ public class AdsManager : MonoBehaviour
 
     public void RequestRewardBasedVideo()
     {
-        string adUnitId = RewardVideoId;
         AdRequest request = new AdRequest.Builder().Build();
-        rewardBasedVideo.LoadAd(request, adUnitId);
+        rewardBasedVideo.LoadAd(request, RewardVideoId);
         Debug.Log("requesting to show reward ads");
 
     }

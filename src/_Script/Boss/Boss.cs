@@ -223,8 +223,7 @@ namespace _Script.Boss
                             = AllowedPowerUpWeapons[Random.Range(0, AllowedPowerUpWeapons.Count)];
                     }
                 }
-                Vector3 positionToSet = forcanon.position;
-                weapon.transform.position = positionToSet;
+                weapon.transform.position = forcanon.position;
                 weapon.transform.SetParent(BossWeaponCloneHolder);
                 yield return new WaitForSeconds(0.1f); // 100 Millisecond Gap .
             }
@@ -242,8 +241,7 @@ namespace _Script.Boss
         {
             if(BossTeleportCondition == BossTeleport.TeleportNotAvailable)return;
             // First Check Is Movement Allow.
-            var attachIEnumerator = Teleport(TeleportTimeInterval, OnTeleportMakeTransParent);
-            StartCoroutine(attachIEnumerator);
+            StartCoroutine(Teleport(TeleportTimeInterval, OnTeleportMakeTransParent));
         }
         /// <summary>
         /// Moves OffCompleted to OffInProgress with a fade, then to OnInProgress with alpha back at
@@ -288,8 +286,7 @@ namespace _Script.Boss
                 float currentTransParent = 1 - 1 * amount;
                 if (currentTransParent < 0) currentTransParent = 0;
                 if (currentTransParent > 1) currentTransParent = 1;
-                Color changedColor = new Color(previousColor.r, previousColor.g, previousColor.b, currentTransParent);
-                eachRenderer.color = changedColor;
+                eachRenderer.color = new Color(previousColor.r, previousColor.g, previousColor.b, currentTransParent);
             }
         }
 
@@ -300,10 +297,8 @@ namespace _Script.Boss
 
         protected virtual void Fire()
         {
-            var fire = FireBossWeapon();
-            StartCoroutine(fire);
-            var fireBulk = FireMultipleBossWeapon();
-            StartCoroutine(fireBulk);
+            StartCoroutine(FireBossWeapon());
+            StartCoroutine(FireMultipleBossWeapon());
         } 
 
         /// <summary>
@@ -311,12 +306,9 @@ namespace _Script.Boss
         /// </summary>
         protected virtual void ReduceHealth(float withFactor)
         {
-            float currentHealth = BossPresentHealth;
-            
             // By Default Factor Essentially Means Only Reduce Percentage Of Initial Factor.
-            float currentInitialHealth = BossInitialHealth;
-            float reduceByPercentage =  currentInitialHealth * withFactor;
-            float reduceHealthto = currentHealth - reduceByPercentage;
+            float reduceByPercentage =  BossInitialHealth * withFactor;
+            float reduceHealthto = BossPresentHealth - reduceByPercentage;
             // Exactly zero or below counts as death and clamps health to 0.
             if (reduceHealthto > 0)
             {

@@ -74,8 +74,7 @@ namespace _Script.Coin
 
         private void CreateCoinWithDaly(float withDelay)
         {
-            var createCoin = CreateSingleCoin(withDelay);
-           _currentProcessForSingleCoin =  StartCoroutine(createCoin);
+            _currentProcessForSingleCoin = StartCoroutine(CreateSingleCoin(withDelay));
         }
         private IEnumerator CreateSingleCoin(float withDelay)
         {
@@ -93,8 +92,7 @@ namespace _Script.Coin
                       CurrentlyRunning = CreationProcess.Single;
                       
                       GameObject coinGameObject = Instantiate(CoinPrefab);
-                      Sprite coinSpriteForThisLevel = LevelManager.CurrentLevelInstance.CoinSprite;
-                      coinGameObject.GetComponent<CoinScript>().SetUpCoinSprite(coinSpriteForThisLevel);
+                      coinGameObject.GetComponent<CoinScript>().SetUpCoinSprite(LevelManager.CurrentLevelInstance.CoinSprite);
                       
                       coinGameObject.transform.SetParent(CoinHolder);
                       // Upper bound is exclusive, so the step is 0 to LimitBound-1; with
@@ -157,8 +155,7 @@ namespace _Script.Coin
             GameObject holder = new GameObject("CoinBulkHolder");
             
             GameObject coinGameObject = Instantiate(CoinPrefab);
-            Sprite coinSpriteForThisLevel = LevelManager.CurrentLevelInstance.CoinSprite;
-            coinGameObject.GetComponent<CoinScript>().SetUpCoinSprite(coinSpriteForThisLevel);
+            coinGameObject.GetComponent<CoinScript>().SetUpCoinSprite(LevelManager.CurrentLevelInstance.CoinSprite);
             coinGameObject.transform.localPosition = new Vector3(OriginPoint.localPosition.x,
                 finalPosition, OriginPoint.localPosition.z);
             // Position is set before parenting with world position kept, unlike the loop coins.
@@ -170,8 +167,7 @@ namespace _Script.Coin
             for (int i = 0; i < numberOfCoin-1; i++)
             {
                 GameObject coinObject = Instantiate(CoinPrefab);
-                Sprite coinSprit = LevelManager.CurrentLevelInstance.CoinSprite;
-                coinObject.GetComponent<CoinScript>().SetUpCoinSprite(coinSprit);
+                coinObject.GetComponent<CoinScript>().SetUpCoinSprite(LevelManager.CurrentLevelInstance.CoinSprite);
                 coinObject.transform.SetParent(holder.transform, true);
                 coinObject.transform.localPosition = new Vector3(OriginPoint.localPosition.x+((i+1)*coinWidth),
                     finalPosition, OriginPoint.localPosition.z);
@@ -203,8 +199,7 @@ namespace _Script.Coin
 
         public void CreateMultipleCoin(int numberofCoin,float withdelay)
         {
-            var createMultipleCoin = CreateCoinInBulk(numberofCoin, withdelay);
-            _currentProcessForMultipleCoin = StartCoroutine(createMultipleCoin);
+            _currentProcessForMultipleCoin = StartCoroutine(CreateCoinInBulk(numberofCoin, withdelay));
         }
     }
 }

@@ -62,8 +62,7 @@ namespace _Script.InAppPurchase
         /// </summary>
         private static string SetPurchaseValue(float value)
         {
-            var purchaseString = "$ " + value;
-            return purchaseString;
+            return "$ " + value;
         }
     }
 }

@@ -166,9 +166,7 @@ namespace _Script.LevelDesign
         /// </summary>
         public string GetLevelDetails()
         {
-            string levelDetail = string.Empty;
-            levelDetail = CurrentLevelInstance.LevelName + "-" + CurrentLevelInstance.LevelIndex;
-            return levelDetail;
+            return CurrentLevelInstance.LevelName + "-" + CurrentLevelInstance.LevelIndex;
         }
         
         /// <summary>
@@ -281,8 +279,7 @@ namespace _Script.LevelDesign
         
         private void CreateLevelWithOptions()
         {
-            var _themeProgress=CreatLevel();
-            _levelProgressCoroutine = StartCoroutine(_themeProgress);
+            _levelProgressCoroutine = StartCoroutine(CreatLevel());
         }
 
         /// <summary>

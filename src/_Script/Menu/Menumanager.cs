@@ -576,8 +576,7 @@ namespace _Script.Menu
                 CoinTextInPlaneSelectionMenu.text = _coin.ToString();
                 // When a daily reward is due, the daily reward panel goes first.
                 // OnDailyRewardReceived later moves on to the story.
-                var panel = DailyRewardPanel.GetComponent<DailyRewardManager>().CheckForDailyReward();
-                if (panel)
+                if (DailyRewardPanel.GetComponent<DailyRewardManager>().CheckForDailyReward())
                 {
                     BannerPanel.SetActive(false);
                     DailyRewardPanel.SetActive(true);
@@ -1029,13 +1028,11 @@ namespace _Script.Menu
         {
             if (isForward)
             {
-                var routine = GetPlane(true,.2f);
-                StartCoroutine(routine);
+                StartCoroutine(GetPlane(true,.2f));
             }
             else
             {
-                var routine = GetPlane(false,.2f);
-                StartCoroutine(routine);
+                StartCoroutine(GetPlane(false,.2f));
             }
         }
 
@@ -1141,13 +1138,11 @@ namespace _Script.Menu
         {
             if (isForward)
             {
-                var routine = GetLevel(true,.2f);
-                StartCoroutine(routine);
+                StartCoroutine(GetLevel(true,.2f));
             }
             else
             {
-                var routine = GetLevel(false,.2f);
-                StartCoroutine(routine);
+                StartCoroutine(GetLevel(false,.2f));
             }
         }
 
@@ -1243,8 +1238,7 @@ namespace _Script.Menu
         public void OnLevelComplete(float blastTime = 0f, bool isWin = true)
         {
             LevelManager.LevelManagerInstance.StopCurrentLevel();
-            var routine = ShowWin(blastTime, isWin);
-            StartCoroutine(routine);
+            StartCoroutine(ShowWin(blastTime, isWin));
         }
 
         /// <summary>
@@ -1830,9 +1824,7 @@ namespace _Script.Menu
 
             // CurrentHeart must be set (ActivateAllHeart does this at level start). It is null
             // after the last heart is lost, and a call here would then throw.
-            var childImage = CurrentHeart.transform.GetChild(0);
-
-            var imgH = childImage.GetComponent<Image> ();
+            var imgH = CurrentHeart.transform.GetChild(0).GetComponent<Image>();
 
             var imagevalue = imgH.fillAmount;
 
@@ -1844,10 +1836,7 @@ namespace _Script.Menu
 
             CurrentHeart = HeartBar.GetChild(activecount).gameObject;
 
-            var childImage1 = CurrentHeart.transform.GetChild(0);
-            var imgH1 = childImage1.GetComponent<Image>();
-
-            imgH1.fillAmount = imagevalue;
+            CurrentHeart.transform.GetChild(0).GetComponent<Image>().fillAmount = imagevalue;
 
         }
 
@@ -1873,9 +1862,7 @@ namespace _Script.Menu
                 }
             }
 
-            var count = HeartBar.childCount;
-
-            CurrentHeart = HeartBar.GetChild(count - 1).gameObject;
+            CurrentHeart = HeartBar.GetChild(lenght - 1).gameObject;
         }
 
         /// <summary>
@@ -1889,9 +1876,7 @@ namespace _Script.Menu
 
             var presentinpercentageHeart = System.Math.Round(inpercentageHeart,2);
 
-           var childImage =  CurrentHeart.transform.GetChild(0);
-
-            var imgH = childImage.GetComponent<Image> ();
+            var imgH = CurrentHeart.transform.GetChild(0).GetComponent<Image>();
 
             var presentimgVal = System.Math.Round(imgH.fillAmount,2);
 

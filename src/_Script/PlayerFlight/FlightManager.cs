@@ -40,9 +40,7 @@ namespace _Script.PlayerFlight
             // starts.
             LevelManager.LevelManagerInstance.CurrentLevelCondition = LevelCondition.Playing;
 
-            var _flightcreationroutine = CreateFlightWithdelay(withdelay);
-
-            _flightCreationRoutine = StartCoroutine(_flightcreationroutine);
+            _flightCreationRoutine = StartCoroutine(CreateFlightWithdelay(withdelay));
 
         }
 
@@ -55,9 +53,7 @@ namespace _Script.PlayerFlight
 
             IsFlightPresent = false;
 
-            var _destroy = DestroyFlightWithAnimation(0.3f);
-
-            StartCoroutine(_destroy);
+            StartCoroutine(DestroyFlightWithAnimation(0.3f));
         }
 
         IEnumerator DestroyFlightWithAnimation(float delay)

@@ -100,27 +100,23 @@ namespace _Script.PlayerWeapons
             {
                 return;
             }
-            GameObject bulletItem = null;
             switch (type)
             {
                
                 case WeaponsForPlayerFlight.Bullet:
-                    bulletItem = FiringBullet;
-                    GameObject firedBullet = Instantiate(bulletItem);
+                    GameObject firedBullet = Instantiate(FiringBullet);
                     firedBullet.transform.SetParent(BulletHolder);
                     firedBullet.transform.position = Flight.FlightReference.FiringPointForBullet.position;
                     break;
                 
                 case WeaponsForPlayerFlight.Bomb:
-                    bulletItem = FiringBomb;
-                    GameObject firedBomb = Instantiate(bulletItem);
+                    GameObject firedBomb = Instantiate(FiringBomb);
                     firedBomb.transform.SetParent(BombHolder);
                     firedBomb.transform.position = Flight.FlightReference.FiringPointForBomb.position;
                     break;
                 
                 case WeaponsForPlayerFlight.SpecialBullet:
-                    bulletItem = FiringSpecialBullet;
-                    GameObject firedSpecialBullet = Instantiate(bulletItem);
+                    GameObject firedSpecialBullet = Instantiate(FiringSpecialBullet);
                     firedSpecialBullet.transform.SetParent(SpecialBulletHolder);
                     firedSpecialBullet.transform.position = Flight.FlightReference.FiringPointForBullet.position;
                     break;
@@ -128,7 +124,6 @@ namespace _Script.PlayerWeapons
                 case WeaponsForPlayerFlight.None:
                     break;
                 default:
-                    bulletItem = FiringBullet;
                     break;
             }
         }

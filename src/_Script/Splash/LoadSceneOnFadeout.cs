@@ -26,8 +26,7 @@ namespace _Script.Splash
         public void LoadSceneNow()
         {
         
-            var loadSceneRef = LoadSceneAfter(LoadSceneAfterTime);
-            StartCoroutine(loadSceneRef);
+            StartCoroutine(LoadSceneAfter(LoadSceneAfterTime));
         }
 
        

@@ -59,14 +59,12 @@ namespace _Script.EnemyWeapons.Manager
         }
         public void CreateMissile()
         {
-            IEnumerator operation = CreateMissile(MissileInstantiateTimeGap);
-            _currentProcess = StartCoroutine(operation);
+            _currentProcess = StartCoroutine(CreateMissile(MissileInstantiateTimeGap));
         }
 
         public void CreateLazer()
         {
-            IEnumerator operation = CreateLazer(LazerInstantiateTimeGap);
-            _currentProcess = StartCoroutine(operation);
+            _currentProcess = StartCoroutine(CreateLazer(LazerInstantiateTimeGap));
         }
 
         /// <summary>

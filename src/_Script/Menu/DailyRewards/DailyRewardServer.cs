@@ -90,9 +90,7 @@ namespace _Script.Menu.DailyRewards
             if (PlayerPrefs.HasKey("Reward_Reset_Time"))
             {
                 // if RewardResetTime is less then currect Time then reward needs to be reset
-                bool _condition = DateTime.Parse(PlayerPrefs.GetString("Reward_Reset_Time"), CultureInfo.InvariantCulture).Date <= System.DateTime.Now.Date;
-
-                if (_condition)
+                if (DateTime.Parse(PlayerPrefs.GetString("Reward_Reset_Time"), CultureInfo.InvariantCulture).Date <= System.DateTime.Now.Date)
                 {
                     return true;
                 }
@@ -116,9 +114,7 @@ namespace _Script.Menu.DailyRewards
             {
 
                 // if nextrewawrd is smaller or equal to current Date then Reward is required
-                bool _result = DateTime.Parse(PlayerPrefs.GetString("Next_Reward_Time"), CultureInfo.InvariantCulture).Date <= System.DateTime.Now.Date;
-
-                if (_result)
+                if (DateTime.Parse(PlayerPrefs.GetString("Next_Reward_Time"), CultureInfo.InvariantCulture).Date <= System.DateTime.Now.Date)
                 {
                     return true;
                 }
