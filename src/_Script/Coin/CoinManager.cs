@@ -105,10 +105,10 @@ namespace _Script.Coin
 
 
                       // Roughly even chance of above or below the origin.
-                      var isApperiingAtHigherPoint = flightHightGap >= 5  ? true : false;
+                      var isAppearingAtHigherPoint = flightHightGap >= 5  ? true : false;
 
                       float finalPosition = 0f;
-                      if (isApperiingAtHigherPoint)
+                      if (isAppearingAtHigherPoint)
                       {
                           // E.g. y 1, step 2, gap 3: 1+6 = 7.
                           finalPosition = originPointY + (randomIndex * DistanceBetweenEachCoin);
@@ -140,10 +140,10 @@ namespace _Script.Coin
             int flightHightGap = randomNo % 3;
 
             // About two thirds of rows go above the origin.
-            var isApperiingAtHigherPoint = flightHightGap >= 1  ? true : false;
+            var isAppearingAtHigherPoint = flightHightGap >= 1  ? true : false;
             
             float finalPosition = 0f;
-            if (isApperiingAtHigherPoint)
+            if (isAppearingAtHigherPoint)
             {
                 finalPosition = originPointY + (randomIndex * DistanceBetweenEachCoin);
             }

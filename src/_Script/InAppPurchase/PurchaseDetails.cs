@@ -32,7 +32,7 @@ namespace _Script.InAppPurchase
         {
             if (ProductCostText != null)
             {
-                ProductCostText.text = SetPurchaseValue(ProductCost);
+                ProductCostText.text = FormatPurchaseValue(ProductCost);
             }
 
             if (CoinsOnSuccessFullPurchaseText != null)
@@ -60,7 +60,7 @@ namespace _Script.InAppPurchase
         /// Formats the price with a dollar prefix. Float-to-string conversion follows the current
         /// culture, so the decimal separator can vary.
         /// </summary>
-        private static string SetPurchaseValue(float value)
+        private static string FormatPurchaseValue(float value)
         {
             return "$ " + value;
         }

@@ -450,13 +450,13 @@ namespace _Script.Menu
             ForwardButtonLevelselection.onClick.AddListener(() =>
             {
                 SoundManager.SoundManagerInstance.SetSfx = AudioclipListForSfx.ButtonClick;
-                GetLevel(true);
+                SetLevel(true);
             });
 
             BackButtonLevelselection.onClick.AddListener(() =>
             {
                 SoundManager.SoundManagerInstance.SetSfx = AudioclipListForSfx.ButtonClick;
-                GetLevel(false);
+                SetLevel(false);
             });
 
            
@@ -1131,10 +1131,9 @@ namespace _Script.Menu
         }
 
         /// <summary>
-        /// This overload takes only a bool, and the coroutine overload with a float is picked by
-        /// its two arguments.
+        /// Starts the level carousel's move, as SetPlane does for planes.
         /// </summary>
-        private void GetLevel(bool isForward)
+        private void SetLevel(bool isForward)
         {
             if (isForward)
             {

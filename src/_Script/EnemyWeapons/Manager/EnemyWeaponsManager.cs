@@ -88,9 +88,9 @@ namespace _Script.EnemyWeapons.Manager
                     var prob = Random.Range(0, 50000);
                     
                     // prob % 4 is 0–3, so roughly half the spawns go up and half go down.
-                    var boolean = prob % 4 >= 2;
+                    var isAppearingAtHigherPoint = prob % 4 >= 2;
                     float incDecInWeaponY = 0f;
-                    if (boolean)
+                    if (isAppearingAtHigherPoint)
                     {
                         // For example, Y = 1, incOrDec = 2 and a distance of 0.5 give 1 + 1 = 2.
                         incDecInWeaponY = weaponSpawnY + incOrDec * DistanceBetweenEachMissile;
@@ -131,9 +131,9 @@ namespace _Script.EnemyWeapons.Manager
                     var weaponSpawnY = EnemyWeaponGenerationPoint.localPosition.y;
                     var prob = Random.Range(0, 50000);
                     
-                    var boolean = prob % 4 >= 2;
+                    var isAppearingAtHigherPoint = prob % 4 >= 2;
                     float incDecInWeaponY = 0f;
-                    if (boolean)
+                    if (isAppearingAtHigherPoint)
                     {
                         incDecInWeaponY = weaponSpawnY + incOrDec * DistanceBetweenEachMissile;
                     }

@@ -138,61 +138,61 @@ namespace _Script.Menu.DailyRewards
             string name = EventSystem.current.currentSelectedGameObject.name;
             // Button object names must be the day numbers 0 to 6; any other name makes int.Parse
             // throw.
-            int _result = int.Parse(name);
+            int day = int.Parse(name);
             
-            int _rewarAmount;
+            int rewardAmount;
 
-            switch (_result)
+            switch (day)
             {
                 case (0):
-                    _rewarAmount = 30;
+                    rewardAmount = 30;
                     break;
 
                 case (1):
-                    _rewarAmount = 40;
+                    rewardAmount = 40;
                     break;
 
                 case (2):
-                    _rewarAmount = 80;
+                    rewardAmount = 80;
                     break;
 
                 case (3):
-                    _rewarAmount = 240;
+                    rewardAmount = 240;
                     break;
 
                 case (4):
-                    _rewarAmount = 600;
+                    rewardAmount = 600;
                     break;
 
                 case (5):
-                    _rewarAmount = 1000;
+                    rewardAmount = 1000;
                     break;
 
                 case (6):
-                    _rewarAmount = 1500;
+                    rewardAmount = 1500;
                     break;
 
                 // Unknown days pay nothing but still record the time and the day.
                 default:
-                    _rewarAmount = 0;
+                    rewardAmount = 0;
                     break;
 
             }
 
-            DailyRewardServer.SetCoin(_rewarAmount);
+            DailyRewardServer.AddCoin(rewardAmount);
 
             DailyRewardServer.SetTime();
 
             // After day 6 the stored day becomes -1, so the next claim is day 0 again; 6 - 7 = -1.
-            if (_result == 6)
+            if (day == 6)
             {
-                DailyRewardServer.SetLastRewardReceivedDayNumber(_result - 7);
+                DailyRewardServer.SetLastRewardReceivedDayNumber(day - 7);
             }
 
             else
             {
 
-                DailyRewardServer.SetLastRewardReceivedDayNumber(_result);
+                DailyRewardServer.SetLastRewardReceivedDayNumber(day);
 
             }
 

@@ -19,7 +19,7 @@ namespace _Script.Menu.DailyRewards
             return PlayerPrefs.GetInt(PlayerPreferenceKeyForTheReward,0);
         }
         
-        public static void SetCoin(int coinAmount)
+        public static void AddCoin(int coinAmount)
         {
             PlayerPrefs.SetInt(PlayerPreferenceKeyForTheReward,Getcoin()+coinAmount);
         }
