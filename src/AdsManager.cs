@@ -142,4 +142,4 @@ public class AdsManager : MonoBehaviour
 
     }
 
-};
+}

@@ -120,4 +120,4 @@ public class AnalyticsManager : MonoBehaviour
         // Set last, so events are sent only after collection is enabled and the user ID is set.
         isInitialized = true;
     }
-};
+}

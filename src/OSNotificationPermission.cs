@@ -6,4 +6,4 @@ public enum OSNotificationPermission
     NotDetermined = 0,
     Denied = 1,
     Authorized = 2
-};
+}

@@ -36,7 +36,7 @@ namespace _Script.LevelDesign
                 if (Application.isEditor)
                 {
                     return _isLocked;
-                };
+                }
                 var presentValue = PlayerPrefs.GetInt(LevelName + LevelIndex.ToString(), 0);
                 Debug.Log($"value is changing {presentValue}");
                 return presentValue == 0 ? true : false;

@@ -425,15 +425,10 @@ namespace _Script.LevelDesign
 
                             if (CurrentLevelInstance.DesignOfThisLvel.CurrentLevelMiniBoss != null)
                             {
-                                
-                                if (CurrentLevelInstance.DesignOfThisLvel.CurrentLevelMiniBoss !=
-                                    null)
+                                if (CurrentLevelInstance.DesignOfThisLvel.CurrentLevelMiniBoss.IsTeleportAllowed)
                                 {
-                                    if (CurrentLevelInstance.DesignOfThisLvel.CurrentLevelMiniBoss.IsTeleportAllowed)
-                                    {
-                                        _miniBossReference.MiniBossTeleportCondition = MiniBoss.MiniBossTeleport.TeleportOnInProgress;
-                                        _miniBossReference.Teleport();
-                                    }
+                                    _miniBossReference.MiniBossTeleportCondition = MiniBoss.MiniBossTeleport.TeleportOnInProgress;
+                                    _miniBossReference.Teleport();
                                 }
                             }
                         }

@@ -1044,8 +1044,6 @@ namespace _Script.Menu
         private IEnumerator GetPlane(bool isForward, float routinendtime = default(float))
         {
             if (routinendtime <= 0) { throw new ArgumentOutOfRangeException(nameof(routinendtime)); }
-
-            if (routinendtime <= 0) { throw new ArgumentOutOfRangeException(nameof(routinendtime)); }
             if (isForward)
             {
                 if (_currentClickReceivedConditionForPlane != ClickReceived.None)
@@ -1941,7 +1939,7 @@ namespace _Script.Menu
 
                     PlaneSelectionPanel.SetActive(false);
                     SelectionPanel.SetActive(false);
-                    StoryPanel.SetActive((true));
+                    StoryPanel.SetActive(true);
                     Status = GameStatus.InStoryPnael;
                     break;
                 
