@@ -19,8 +19,7 @@ public class Enemy : MonoBehaviour {
         EnemyAnymator.SetBool("Moving", false);
         gameObject.transform.position = new Vector3(this.gameObject.transform.position.x, this.gameObject.transform.position.y,0f);
         //Firing
-        IEnumerator Routine = Fire();
-        StartCoroutine(Routine);
+        StartCoroutine(Fire());
     }
     private IEnumerator Fire()
     {
